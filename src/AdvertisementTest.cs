@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+using UnityEngine.UI;
+
+//UnityADS Test - Will run an ad every 3 loads of this scene
+
+public class AdvertisementTest : MonoBehaviour
+{
+    /// <summary>
+    /// Shared across all instances; a second instance in one scene also decrements it.
+    /// </summary>
+    public static int counterForAds = 3;
+    const int counterReset = 3;
+
+    void Awake ()
+    {
+        if (Advertisement.isSupported) {
+            Advertisement.Initialize ("YOUR_UNITY_ADS_GAME_ID", false);
+        }
+    }
+
+    void Start () {
+        // Static, so the count survives scene reloads; starting at 3, the ad shows on the third
+        // Start, then resets to 3.
+        counterForAds --;
+
+        //Ad will appear
+        if (counterForAds <= 0) {
+            resetCounter();
+            ShowOptions moptions = new ShowOptions();
+            moptions.resultCallback = result => {
+            };
+            Advertisement.Show(null, moptions);
+        }
+
+
+    }
+
+    public static void resetCounter() {
+        counterForAds = counterReset;
+    }
+}

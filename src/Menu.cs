@@ -2,7 +2,11 @@ using UnityEngine;
 
 public class Menu : MonoBehaviour {
 
-
+    // MaxLevel is the highest unlocked level, which is at least level 1.
+    void Start ()
+    {
+        if (PlayerPrefs.GetInt("MaxLevel") < 1) { PlayerPrefs.SetInt("MaxLevel", 1); }
+    }
     
     /// <summary>
     /// Always restarts at level 1 without touching MaxLevel.

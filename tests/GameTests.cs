@@ -33,9 +33,13 @@ public class GameTests
     }
 
     [Fact]
-    public void PlayResumesAtTheHighestUnlockedLevel()
+    public void PlayResumesAtTheHighestUnlockedLevelFromAFreshStart()
     {
-        Assert.StartsWith("Level\nLevel: 5\n", Play(5, "click Play"));
+        Assert.Equal("ChooseLevel\n1", Play(0, "click ChooseLevel"));
+        Play(0, Swipes(LevelOne).Prepend("click NewGame").Append("touch").Append("click MainMenu").ToArray());
+        Assert.StartsWith("Level\nLevel: 2\n", Host.Run("click Play"));
+        Host.Run("click MainMenu");
+        Assert.Equal("ChooseLevel\n1 2", Host.Run("click ChooseLevel"));
     }
 
     [Fact]

@@ -101,12 +101,6 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
-
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
 
         internal virtual Component Copy()
         {

@@ -51,7 +51,7 @@ public class Move : MonoBehaviour {
                     if (x > 0)
                     {
                         MoveByXY(1, 0);
-                        gameObject.GetComponent<RectTransform>().rotation = new Quaternion(0, 0, 0, 0);
+                        gameObject.GetComponent<RectTransform>().rotation = Quaternion.identity;
                     }
                         
                     else

@@ -94,6 +94,8 @@ public class GameTests
             "#  @$#\n" +
             "#  ###\n" +
             "######", Board(Play(1, Swipes("left right right up right right").Prepend("click NewGame").ToArray())));
+        // The last swipe, to the right, faces the player right again.
+        Assert.Equal(Quaternion.identity, GameObject.FindGameObjectWithTag("Player").GetComponent<RectTransform>().rotation);
         // Level 5: a box against another box stays.
         Assert.Equal(
             "#######\n" +

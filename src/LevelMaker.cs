@@ -5,7 +5,7 @@ public class LevelMaker : MonoBehaviour {
 
 	private int[,] table;
 	private GameObject[,] boxTable;
-	private int levelHeight, levelWeight;
+	private int levelHeight, levelWidth;
 	private int blockSize, menuBarSize, padding;
 	public GameObject ground, wall, box, symbol, menuBar, background;
 	private GameObject player;
@@ -29,7 +29,7 @@ public class LevelMaker : MonoBehaviour {
 
 	/// <summary>
 	/// Each case sets the player cell and the grid size, then marks walls (1), boxes (2) and
-	/// targets (3) as table[x, y]. x runs up to levelWeight - 1 and y up to levelHeight - 1.
+	/// targets (3) as table[x, y]. x runs up to levelWidth - 1 and y up to levelHeight - 1.
 	/// </summary>
 	private void InitialiseMyLevel (int levelNumber) {
 		switch (levelNumber) {
@@ -1411,10 +1411,10 @@ public class LevelMaker : MonoBehaviour {
 			table [6,5]=3;
 			break;
 		}
-		// The integer division in levelWeight / 2 drops the half for odd widths, so only even
+		// The integer division in levelWidth / 2 drops the half for odd widths, so only even
 		// widths need a half-block shift to stay centred. This must run after the switch, because
-		// levelWeight is set there, and before MakeMyLevel, which reads padding.
-		if (levelWeight % 2 == 0) {
+		// levelWidth is set there, and before MakeMyLevel, which reads padding.
+		if (levelWidth % 2 == 0) {
 			padding = blockSize / 2;
 		} else {
 			padding = 0;
@@ -1422,7 +1422,7 @@ public class LevelMaker : MonoBehaviour {
 		// The offsets passed here are built from the same terms instantiateElement uses for column
 		// 0 and row 0. Example: width 6, height 6, blockSize 100 and menuBarSize 80 give 250 and
 		// -340.
-		player.GetComponent<Move> ().SetPlayerValues (playerX, playerY, levelWeight / 2 * blockSize - padding, -(menuBarSize / 2) - levelHeight / 2 * blockSize, blockSize);
+		player.GetComponent<Move> ().SetPlayerValues (playerX, playerY, levelWidth / 2 * blockSize - padding, -(menuBarSize / 2) - levelHeight / 2 * blockSize, blockSize);
 	}
 
 	private void SetUpPlayerPosition (int playerX, int playerY) {
@@ -1434,27 +1434,27 @@ public class LevelMaker : MonoBehaviour {
 	/// Allocating a new array sets every cell to 0, so each level lists only its non-floor cells.
 	/// This must run before any table write in a case. Arguments are width first, then height.
 	/// </summary>
-	private void SetUpLevelDimensions (int levelWeight, int levelHeight) {
-		this.levelWeight = levelWeight;
+	private void SetUpLevelDimensions (int levelWidth, int levelHeight) {
+		this.levelWidth = levelWidth;
 		this.levelHeight = levelHeight;
-		table = new int [levelWeight, levelHeight];
+		table = new int [levelWidth, levelHeight];
 	}
 
 	private void MakeMyLevel () {
 		// Sized to match table and filled only where code 2 appears, so all other entries stay
 		// null.
-		boxTable = new GameObject [levelWeight, levelHeight];
+		boxTable = new GameObject [levelWidth, levelHeight];
 		// Builds a one-cell wall ring outside the playable grid, from -1 to the size in each
 		// direction. The corner cells are created by both loops.
-		for (int i = -1; i < levelWeight+1; i++) {
+		for (int i = -1; i < levelWidth+1; i++) {
 			instantiateElement (wall, i, -1);
 			instantiateElement (wall, i, levelHeight);
 		}
 		for (int j = -1; j < levelHeight+1; j++) {
 			instantiateElement (wall, -1, j);
-			instantiateElement (wall, levelWeight, j);
+			instantiateElement (wall, levelWidth, j);
 		}
-		for (int i = 0; i < levelWeight; i++) {
+		for (int i = 0; i < levelWidth; i++) {
 			for (int j = 0; j < levelHeight; j++) {
 				// Cell codes: 0 is floor, 1 is wall, 2 is a box standing on floor, and 3 is a
 				// target symbol. Any other value creates nothing for that cell.
@@ -1485,11 +1485,11 @@ public class LevelMaker : MonoBehaviour {
 	}
 
 	private GameObject instantiateElement (GameObject e, int i, int j) {
-		// Cell (i, j) is placed at i*blockSize - (levelWeight/2)*blockSize + padding across and
+		// Cell (i, j) is placed at i*blockSize - (levelWidth/2)*blockSize + padding across and
 		// j*blockSize - (levelHeight/2)*blockSize - menuBarSize/2 up. With blockSize 100 and width
 		// 6, padding is 50, so columns 0..5 land at -250..250. With width 5, padding is 0, so
 		// columns 0..4 land at -200..200. Either way the grid sits centred on x.
-		GameObject element = Instantiate(e, new Vector3(i * blockSize - levelWeight / 2 * blockSize + padding, j * blockSize - levelHeight / 2 * blockSize - menuBarSize / 2, 1f), Quaternion.identity) as GameObject;
+		GameObject element = Instantiate(e, new Vector3(i * blockSize - levelWidth / 2 * blockSize + padding, j * blockSize - levelHeight / 2 * blockSize - menuBarSize / 2, 1f), Quaternion.identity) as GameObject;
 		element.transform.SetParent(myCanvas.transform, false);
 		// Each new element is pushed to the back of the canvas draw order. Anything that must
 		// appear on top has to be raised again afterwards, as boxes and the player are in
@@ -1510,7 +1510,7 @@ public class LevelMaker : MonoBehaviour {
 	/// without their own bounds check.
 	/// </summary>
 	public int GetBlockValue (int x, int y){
-		if( x < 0 || x >= levelWeight || y < 0 || y >= levelHeight )
+		if( x < 0 || x >= levelWidth || y < 0 || y >= levelHeight )
 			return 1;
 
 		return table [x, y];
@@ -1540,7 +1540,7 @@ public class LevelMaker : MonoBehaviour {
 	public void WinTest () {
 		bool win = true;
 
-		for (int i = 0; i < levelWeight; i++) {
+		for (int i = 0; i < levelWidth; i++) {
 			for (int j = 0; j < levelHeight; j++) {
 				if (table [i, j] == 3) {
 					win = false;

@@ -11,8 +11,8 @@ public class Move : MonoBehaviour {
     private bool imMoving;
     private bool imPushing;
     private GameObject levelManager;
-    private int theXValue;
-    private int theYValue;
+    private int xOffset;
+    private int yOffset;
     private int blockSize;
     private GameObject boxToPush;
     private Vector2 boxNewPosition;
@@ -100,7 +100,7 @@ public class Move : MonoBehaviour {
                 playerY += y;
                 // Box target uses the same grid-to-screen formula as playerNewPosition, one cell
                 // further on.
-                boxNewPosition = new Vector2((playerX + x) * blockSize - theXValue, (playerY + y) * blockSize + theYValue);
+                boxNewPosition = new Vector2((playerX + x) * blockSize - xOffset, (playerY + y) * blockSize + yOffset);
                 imMoving = true;
                 imPushing = true;
 
@@ -141,20 +141,20 @@ public class Move : MonoBehaviour {
     /// Must be called before any swipe; blockSize starts at zero and would collapse every position
     /// to the offsets.
     /// </summary>
-    public void SetPlayerValues(int playerX, int playerY, int theXValue, int theYValue, int blockSize)
+    public void SetPlayerValues(int playerX, int playerY, int xOffset, int yOffset, int blockSize)
     {
         this.playerX = playerX;
         this.playerY = playerY;
-        this.theXValue = theXValue;
-        this.theYValue = theYValue;
+        this.xOffset = xOffset;
+        this.yOffset = yOffset;
         this.blockSize = blockSize;
         gameObject.GetComponent<RectTransform>().anchoredPosition = playerNewPosition();
     }
 
     private Vector2 playerNewPosition()
     {
-        // Example: blockSize 100, theXValue 250, theYValue 50, cell (3, 2) gives (50, 250).
-        return new Vector2(playerX * blockSize - theXValue, playerY * blockSize + theYValue);
+        // Example: blockSize 100, xOffset 250, yOffset 50, cell (3, 2) gives (50, 250).
+        return new Vector2(playerX * blockSize - xOffset, playerY * blockSize + yOffset);
     }
 
 

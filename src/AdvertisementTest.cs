@@ -28,10 +28,10 @@ public class AdvertisementTest : MonoBehaviour
         //Ad will appear
         if (counterForAds <= 0) {
             resetCounter();
-            ShowOptions moptions = new ShowOptions();
-            moptions.resultCallback = result => {
+            ShowOptions options = new ShowOptions();
+            options.resultCallback = result => {
             };
-            Advertisement.Show(null, moptions);
+            Advertisement.Show(null, options);
         }
 
 

@@ -10,7 +10,7 @@ public class AdvertisementTest : MonoBehaviour
     /// <summary>
     /// Shared across all instances; a second instance in one scene also decrements it.
     /// </summary>
-    public static int counterForAds = 3;
+    public static int counterForAds = counterReset;
     const int counterReset = 3;
 
     void Awake ()
